@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds the gameplay, win and game-over menus and their labels, and shows or hides a menu.
+/// </summary>
+public class MenuHandlerGameplay : MonoBehaviour
+{
+    static MenuHandlerGameplay _Instance;
+    public static MenuHandlerGameplay Instance
+    {
+        get
+        {
+            if (_Instance == null)
+                _Instance = FindObjectOfType<MenuHandlerGameplay>();
+
+            return _Instance;
+        }
+    }
+
+    public GameObject gameplayCanvas;
+    public GameObject gamewinCanvas;
+    public GameObject gameoverCanvas;
+    public Text coinsNumberLabel;
+    public Text ringsNumberLabel;
+    public AnalyticsManager analytics;
+
+    public void EnableMenu(GameObject menu)
+    {
+        menu.SetActive(true);
+    }
+
+    public void DisableMenu(GameObject menu)
+    {
+        menu.SetActive(false);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PlayerHealth : MonoBehaviour
+{
+    public float currentHealth;
+    public float damagePerHit;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks the music source that stays on when the scene freezes.
+public class Soundtracks : MonoBehaviour
+{
+}
