@@ -260,6 +260,7 @@ public class GameManager : ALRORIOSingleton<GameManager>
             MenuHandlerGameplay.Instance.analytics.LogScreenView("Game Win " + SimulatorManager.I.currentLevelName);
             if (AdManager.I.IsInterstitialOnWin())
             {
+                StartCoroutine(showInterstitialDelayed());
             }
 
             // Order matters: stars are computed first because SetGameScore adds them as coins, and
@@ -273,6 +274,7 @@ public class GameManager : ALRORIOSingleton<GameManager>
             MenuHandlerGameplay.Instance.analytics.LogScreenView("Game Fail " + SimulatorManager.I.currentLevelName);
             if (AdManager.I.IsInterstitialOnFailed())
             {
+                StartCoroutine(showInterstitialDelayed());
             }
 
         }
@@ -412,13 +414,13 @@ public class GameManager : ALRORIOSingleton<GameManager>
 
     public void setNewStarsScore(int newStarsForThisLevel)
     {
-        string sceneIndex = PlayerPrefs.GetString("SceneIndex");
+        string sceneIndex = SimulatorManager.I.currentLevelName;
         PlayerPrefs.SetInt(sceneIndex + "_currentLevelStars", newStarsForThisLevel);
     }
 
     public void setNewStarsTime(int newStarsForThisLevel)
     {
-        string sceneIndex = PlayerPrefs.GetString("SceneIndex");
+        string sceneIndex = SimulatorManager.I.currentLevelName;
         PlayerPrefs.SetInt(sceneIndex + "_currentLevelStars", newStarsForThisLevel);
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,6 +8,14 @@ using Xunit;
 
 public class GameManagerTests
 {
+    // Loads the level and plays past the second in which GameManager finds the player.
+    public static GameManager StartLevel()
+    {
+        Level.Load();
+        Level.Play(1.1f);
+        return GameManager.I;
+    }
+
     [Fact]
     public void LevelStartCountsTheLevelAndShowsEmptyLabels()
     {
@@ -21,5 +31,40 @@ public class GameManagerTests
 
         Level.Play(0.1f);
         Assert.Equal(GameObject.Find("Car"), game.playerObject);
+    }
+
+    [Fact]
+    public void OnlyABetterStarResultIsSavedForTheLevel()
+    {
+        PlayerPrefs.SetInt("Level1_currentLevelStars", 0);
+        WinWithHealth(50);
+        Assert.Equal(2, PlayerPrefs.GetInt("Level1_currentLevelStars"));
+        WinWithHealth(20);
+        Assert.Equal(2, PlayerPrefs.GetInt("Level1_currentLevelStars"));
+    }
+
+    [Theory]
+    [InlineData("Win", true)]
+    [InlineData("Fail", true)]
+    [InlineData("Win", false)]
+    public void ADueInterstitialIsShownASecondAfterTheLevelEnds(string status, bool due)
+    {
+        GameManager game = StartLevel();
+        AdManager.I.interstitialOnWin = AdManager.I.interstitialOnFailed = due;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        game.EndGame(status);
+        Level.Play(0.9f);
+        Assert.DoesNotContain("interstitial", log.ToString());
+        Level.Play(0.1f);
+        Assert.Equal(due, log.ToString().Contains("interstitial"));
+    }
+
+    static GameManager WinWithHealth(float health)
+    {
+        GameManager game = StartLevel();
+        game.playerObject.GetComponent<PlayerHealth>().currentHealth = health;
+        game.EndGame("Win");
+        return game;
     }
 }
