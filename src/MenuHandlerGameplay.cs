@@ -4,19 +4,9 @@ using UnityEngine.UI;
 /// <summary>
 /// Holds the gameplay, win and game-over menus and their labels, and shows or hides a menu.
 /// </summary>
-public class MenuHandlerGameplay : MonoBehaviour
+public class MenuHandlerGameplay : ALRORIOSingleton<MenuHandlerGameplay>
 {
-    static MenuHandlerGameplay _Instance;
-    public static MenuHandlerGameplay Instance
-    {
-        get
-        {
-            if (_Instance == null)
-                _Instance = FindObjectOfType<MenuHandlerGameplay>();
-
-            return _Instance;
-        }
-    }
+    public static MenuHandlerGameplay Instance => I;
 
     public GameObject gameplayCanvas;
     public GameObject gamewinCanvas;
