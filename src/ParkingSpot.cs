@@ -89,7 +89,7 @@ public class ParkingSpot : MonoBehaviour {
             }
             Debug.Log("OnTriggerEnter with " + col.gameObject.name);
         }
-        else
+        else if (!endOnEnter)
         {
             // In countdown mode any entering collider shows the timer; OnTriggerStay then sets
             // playerInBounds from the containment test.

@@ -90,6 +90,8 @@ public class ParkingSpotTests
     {
         GameManagerTests.StartLevel();
         Parking.endOnEnter = true;
+        Spot.SendMessage("OnTriggerEnter", GameObject.Find("Stop Line").GetComponent<BoxCollider>());
+        Assert.False(Parking.timerText.gameObject.activeSelf);
         Park(50);
         Assert.True(GameManager.I.endOfLevelSound.enabled);
         Assert.True(GameManager.I.endOfLevelSound.isPlaying);
