@@ -81,12 +81,12 @@ public class GameManager : ALRORIOSingleton<GameManager>
         currentLevelScore = startingScore;
 
         currentStarsForThisLevel = PlayerPrefs.GetInt(SimulatorManager.I.currentLevelName + "_currentLevelStars");
-        string scoreData = PlayerPrefs.GetString("starTimesData_" + SimulatorManager.I.currentLevelName);
+        string timeData = PlayerPrefs.GetString("starTimesData_" + SimulatorManager.I.currentLevelName);
         // Stored as comma-separated integers for one, two and three stars; fewer than three parts
         // or a non-number throws. An absent key reads as empty and gives zeros.
-        if (scoreData != string.Empty)
+        if (timeData != string.Empty)
         {
-            string[] starData = scoreData.Split(new char[] { ',' });
+            string[] starData = timeData.Split(new char[] { ',' });
 
             oneStarTime = int.Parse(starData[0]);
             twoStarsTime = int.Parse(starData[1]);
@@ -100,10 +100,10 @@ public class GameManager : ALRORIOSingleton<GameManager>
         }
 
         // Same format as the star times; fills the score thresholds.
-        string timeData = PlayerPrefs.GetString("starScoreData_" + SimulatorManager.I.currentLevelName);
-        if (timeData != string.Empty)
+        string scoreData = PlayerPrefs.GetString("starScoreData_" + SimulatorManager.I.currentLevelName);
+        if (scoreData != string.Empty)
         {
-            string[] starData = timeData.Split(new char[] { ',' });
+            string[] starData = scoreData.Split(new char[] { ',' });
 
             oneStarScore = int.Parse(starData[0]);
             twoStarsScore = int.Parse(starData[1]);
@@ -414,13 +414,13 @@ public class GameManager : ALRORIOSingleton<GameManager>
 
     public void setNewStarsScore(int newStarsForThisLevel)
     {
-        string sceneIndex = SimulatorManager.I.currentLevelName;
-        PlayerPrefs.SetInt(sceneIndex + "_currentLevelStars", newStarsForThisLevel);
+        string levelName = SimulatorManager.I.currentLevelName;
+        PlayerPrefs.SetInt(levelName + "_currentLevelStars", newStarsForThisLevel);
     }
 
     public void setNewStarsTime(int newStarsForThisLevel)
     {
-        string sceneIndex = SimulatorManager.I.currentLevelName;
-        PlayerPrefs.SetInt(sceneIndex + "_currentLevelStars", newStarsForThisLevel);
+        string levelName = SimulatorManager.I.currentLevelName;
+        PlayerPrefs.SetInt(levelName + "_currentLevelStars", newStarsForThisLevel);
     }
 }
