@@ -193,9 +193,8 @@ public class GameManager : ALRORIOSingleton<GameManager>
     {
         totalCoinObjects--;
 
-        int tempCoinCount = 0;
         // Collected is the level total minus remaining, e.g. 10 coins with 3 left shows "7 / 10".
-        tempCoinCount = (totalCoinObjectsInLevel - totalCoinObjects);
+        int tempCoinCount = totalCoinObjectsInLevel - totalCoinObjects;
         MenuHandlerGameplay.Instance.coinsNumberLabel.text = tempCoinCount.ToString() + " / " + totalCoinObjectsInLevel.ToString();
 
         // Keeps the count from going below zero, so the zero checks here and in ParkingSpot still
@@ -216,8 +215,7 @@ public class GameManager : ALRORIOSingleton<GameManager>
     {
         totalRingObjects--;
 
-        int tempRingCount = 0;
-        tempRingCount = (totalRingObjectsInLevel - totalRingObjects);
+        int tempRingCount = totalRingObjectsInLevel - totalRingObjects;
         MenuHandlerGameplay.Instance.ringsNumberLabel.text = tempRingCount.ToString() + " / " + totalRingObjectsInLevel.ToString();
 
         if (totalRingObjects <= 0)
@@ -336,7 +334,7 @@ public class GameManager : ALRORIOSingleton<GameManager>
             MenuHandlerGameplay.Instance.EnableMenu(MenuHandlerGameplay.Instance.gamewinCanvas);
 
             // The score is displayed only when the win menu has a DisplayTotal child.
-            if ((bool)MenuHandlerGameplay.Instance.gamewinCanvas.GetComponentInChildren<DisplayTotal>())
+            if (MenuHandlerGameplay.Instance.gamewinCanvas.GetComponentInChildren<DisplayTotal>())
             {
                 MenuHandlerGameplay.Instance.gamewinCanvas.GetComponentInChildren<DisplayTotal>().Display(currentScore);
             }

@@ -16,7 +16,7 @@ public class LevelHowTO : ALRORIOSingleton<LevelHowTO>
         // object, otherwise indexing throws.
         string[] separateText = tempGo.Split(new char[] { ' ' });
 
-        GameObject tempSelectedLevel = GameObject.Find(separateText[1].ToString());
+        GameObject tempSelectedLevel = GameObject.Find(separateText[1]);
         StarsManager tempStars = tempSelectedLevel.GetComponent<StarsManager>();
 
         string goalText = "Race or drive through city.\n\r\n\r";
