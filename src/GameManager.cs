@@ -194,8 +194,8 @@ public class GameManager : ALRORIOSingleton<GameManager>
         totalCoinObjects--;
 
         // Collected is the level total minus remaining, e.g. 10 coins with 3 left shows "7 / 10".
-        int tempCoinCount = totalCoinObjectsInLevel - totalCoinObjects;
-        MenuHandlerGameplay.Instance.coinsNumberLabel.text = tempCoinCount.ToString() + " / " + totalCoinObjectsInLevel.ToString();
+        int collectedCoinCount = totalCoinObjectsInLevel - totalCoinObjects;
+        MenuHandlerGameplay.Instance.coinsNumberLabel.text = collectedCoinCount.ToString() + " / " + totalCoinObjectsInLevel.ToString();
 
         // Keeps the count from going below zero, so the zero checks here and in ParkingSpot still
         // match after extra pickups.
@@ -215,8 +215,8 @@ public class GameManager : ALRORIOSingleton<GameManager>
     {
         totalRingObjects--;
 
-        int tempRingCount = totalRingObjectsInLevel - totalRingObjects;
-        MenuHandlerGameplay.Instance.ringsNumberLabel.text = tempRingCount.ToString() + " / " + totalRingObjectsInLevel.ToString();
+        int passedRingCount = totalRingObjectsInLevel - totalRingObjects;
+        MenuHandlerGameplay.Instance.ringsNumberLabel.text = passedRingCount.ToString() + " / " + totalRingObjectsInLevel.ToString();
 
         if (totalRingObjects <= 0)
         {
