@@ -79,8 +79,8 @@ public class ParkingSpot : MonoBehaviour {
             }
             // Re-enabled because the loop above disables every source without Soundtracks, which
             // can include this one.
-            ALRORIOSingleton<GameManager>.I.endOfLevelSound.GetComponent<AudioSource>().enabled = true;
-            ALRORIOSingleton<GameManager>.I.endOfLevelSound.Play();
+            GameManager.I.endOfLevelSound.GetComponent<AudioSource>().enabled = true;
+            GameManager.I.endOfLevelSound.Play();
 
             var allbodies = FindObjectsOfType<Rigidbody>();
             foreach (Rigidbody aR in allbodies)
@@ -112,7 +112,7 @@ public class ParkingSpot : MonoBehaviour {
             {
                 // Rings are checked before coins, so with both flags set only rings gate the
                 // countdown.
-                if (ALRORIOSingleton<GameManager>.I.totalRingObjects == 0)
+                if (GameManager.I.totalRingObjects == 0)
                 {
                     timer -= Time.deltaTime;
                     timerText.text = timer.ToString("N0");
@@ -120,7 +120,7 @@ public class ParkingSpot : MonoBehaviour {
                     // and "N0" rounds the display through 3, 2 and 1.
                     if (timer <= 1)
                     {
-                        ALRORIOSingleton<GameManager>.I.EndGame("Win");
+                        GameManager.I.EndGame("Win");
                         // Disabling this component stops Update, so EndGame is called once from
                         // here.
                         gameObject.GetComponent<ParkingSpot>().enabled = false;
@@ -133,13 +133,13 @@ public class ParkingSpot : MonoBehaviour {
             }
             else if (useTotalCoins)
             {
-                if (ALRORIOSingleton<GameManager>.I.totalCoinObjects == 0)
+                if (GameManager.I.totalCoinObjects == 0)
                 {
                     timer -= Time.deltaTime;
                     timerText.text = timer.ToString("N0");
                     if (timer <= 1)
                     {
-                        ALRORIOSingleton<GameManager>.I.EndGame("Win");
+                        GameManager.I.EndGame("Win");
                         gameObject.GetComponent<ParkingSpot>().enabled = false;
                     }
                 }
@@ -154,7 +154,7 @@ public class ParkingSpot : MonoBehaviour {
                 timerText.text = timer.ToString("N0");
                 if (timer <= 1)
                 {
-                    ALRORIOSingleton<GameManager>.I.EndGame("Win");
+                    GameManager.I.EndGame("Win");
                     gameObject.GetComponent<ParkingSpot>().enabled = false;
                 }
             }
@@ -165,7 +165,7 @@ public class ParkingSpot : MonoBehaviour {
             {
                 // Trigger entry only freezes the scene and plays the sound; the win itself is
                 // raised here on the next Update.
-                ALRORIOSingleton<GameManager>.I.EndGame("Win");
+                GameManager.I.EndGame("Win");
                 gameObject.GetComponent<ParkingSpot>().enabled = false;
             }
         }

@@ -9,18 +9,18 @@ public class SemaphoreTriggerCollider : MonoBehaviour
 			// A chassis already inside a crossing passes this stop collider without penalty.
 			if(col.gameObject.transform.root.GetComponent<PlayerHandler>().inCrossroad)
 				return;
-            if (ALRORIOSingleton<GameManager>.I.playerObject != null)
+            if (GameManager.I.playerObject != null)
             {
 				Debug.Log("PLAYER: Penalty - pass throuh red light!!!");
 
-                ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<PlayerHandler>().TakenPointsLabelText("Passed through red");
-                ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<PlayerHealth>().currentHealth -= ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<PlayerHealth>().damagePerHit;
+                GameManager.I.playerObject.GetComponent<PlayerHandler>().TakenPointsLabelText("Passed through red");
+                GameManager.I.playerObject.GetComponent<PlayerHealth>().currentHealth -= GameManager.I.playerObject.GetComponent<PlayerHealth>().damagePerHit;
                 // Zero counts as out of health, so a hit landing exactly on zero also ends the
                 // round as a failure.
-                if(ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<PlayerHealth>().currentHealth <= 0)
+                if(GameManager.I.playerObject.GetComponent<PlayerHealth>().currentHealth <= 0)
                 {
-                    ALRORIOSingleton<GameManager>.I.inGame = false;
-                    ALRORIOSingleton<GameManager>.I.EndGame("Fail");
+                    GameManager.I.inGame = false;
+                    GameManager.I.EndGame("Fail");
                 }
             }
         }
